@@ -61,12 +61,12 @@ public class 战场脚本 : MonoBehaviour
         更新箭矢数量();
         更新魔法师蓝量();
         刷新战场状态();
-        // Both branches can fire when both counts are zero, which would open the victory and
-        // defeat dialogs together.
-        判断战争胜负();
         倍速文本.text =string.Format("倍速×{0}",  单例模式<玩家>.单例.倍速);
         Time.timeScale = 单例模式<玩家>.单例.倍速;
         战斗中 = true;
+        // Both branches can fire when both counts are zero, which would open the victory and
+        // defeat dialogs together.
+        判断战争胜负();
     }
 
     public void 点击倍速() {
