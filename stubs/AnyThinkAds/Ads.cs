@@ -4,11 +4,7 @@ using AnyThinkAds.Api;
 
 namespace AnyThinkAds.Api
 {
-    public class ATCallbackInfo
-    {
-        public ATCallbackInfo(string placementId) => this.placementId = placementId;
-        public string placementId { get; }
-    }
+    public class ATCallbackInfo { }
 
     public interface ATDownloadAdListener { }
 
@@ -63,7 +59,7 @@ namespace AnyThinkAds.Api
                 listener?.onRewardedVideoAdPlayFail(placementId, "2002", "No ad loaded for this placement");
                 return;
             }
-            var info = new ATCallbackInfo(placementId);
+            var info = new ATCallbackInfo();
             listener?.onRewardedVideoAdPlayStart(placementId, info);
             listener?.onRewardedVideoAdPlayEnd(placementId, info);
             listener?.onReward(placementId, info);

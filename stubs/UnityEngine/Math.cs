@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's math types (Unity cannot run here).
 namespace UnityEngine
 {
-    public struct Vector2 : System.IEquatable<Vector2>
+    public struct Vector2
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
@@ -19,10 +19,8 @@ namespace UnityEngine
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static bool operator ==(Vector2 a, Vector2 b) => a.x == b.x && a.y == b.y;
         public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
-        public bool Equals(Vector2 other) => this == other;
         public override bool Equals(object obj) => obj is Vector2 v && this == v;
         public override int GetHashCode() => System.HashCode.Combine(x, y);
-        public override string ToString() => $"({x}, {y})";
     }
 
     public struct Rect

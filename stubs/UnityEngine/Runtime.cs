@@ -13,8 +13,6 @@ namespace UnityEngine
         static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
         static readonly Dictionary<(System.Type, string), MethodInfo> methods = new Dictionary<(System.Type, string), MethodInfo>();
 
-        public static IReadOnlyList<GameObject> Roots => roots;
-
         public static void RunFrame(float seconds)
         {
             Time.deltaTime = seconds * Time.timeScale;
