@@ -35,6 +35,7 @@ public class BattleTests : Play
         battle.进入战场(enemy);
         Fighter(wj.队伍[0]).血量变化(0, 3);
         Assert.True(Until(() => Won, 120));
+        Assert.DoesNotContain(enemy.队伍, 数据.单例.中立单位.Concat(数据.单例.恶魔单位).Contains);
         int loot = enemy.队伍.Sum(xb => 势力 == 1 ? xb.奖励粮食 + 5 : 势力 == 7 ? 10000000 : xb.奖励恶魔之心 + 5);
         Assert.Equal(string.Format("获得{0}：{1}\n战损：1", 战利品, loot), Shown("王都页面/提示弹框/胜利弹层/胜利文字"));
         Assert.Null(wj.队伍[0]);
@@ -82,11 +83,12 @@ public class BattleTests : Play
     [Fact]
     public void UnitsMoveForwardAndStrike()
     {
-        小兵 militia = Unit("民兵");
+        小兵 militia = Unit("民兵"), blocked = Unit("长枪兵");
         小兵 enemy = Dummy();
-        Fight(new[] { null, null, null, null, null, null, null, militia }, enemy);
+        Fight(new[] { null, null, null, Unit("骑士"), null, null, null, militia, blocked }, enemy);
         小兵战斗 f = Fighter(militia);
         Assert.True(Until(() => f.transform.parent == Get<战场脚本>().玩家小兵容器[2] && f.状态 == 2));
+        Assert.Equal(Get<战场脚本>().玩家小兵容器[8], Fighter(blocked).transform.parent);
         Assert.Equal(Vector2.zero, f.GetComponent<RectTransform>().anchoredPosition);
         Assert.True(Until(() => enemy.血量 < 100));
         Assert.Equal(3, militia.血量);
@@ -158,7 +160,8 @@ public class BattleTests : Play
         小兵战斗 f = Fighter(knight);
         Assert.True(Until(() => f.光盾 == 2 && Fighter(priest).光盾 == 2));
         f.计算是否受伤(1000);
-        Assert.Equal(1, f.光盾);
+        f.计算是否受伤(1000);
+        Assert.Equal(0, f.光盾);
         Assert.Equal(6, knight.血量);
     }
 
@@ -172,7 +175,8 @@ public class BattleTests : Play
         小兵战斗 f = Fighter(hurt);
         Assert.True(Until(() => f.回春));
         Assert.True(Until(() => hurt.血量 == 4, 1.1f));
-        Assert.True(Until(() => !f.回春, 3));
+        Assert.False(Until(() => hurt.血量 == 5, 0.9f));
+        Assert.True(Until(() => !f.回春, 2.2f));
         Assert.Equal(6, hurt.血量);
     }
 
@@ -191,6 +195,13 @@ public class BattleTests : Play
         int 血量 = mage.血量;
         Assert.True(Until(() => OnBoard<冰墙>().Any(w => w.血量 < 3)));
         Assert.Equal(血量, mage.血量);
+        冰墙 wall = OnBoard<冰墙>().First(w => w.血量 < 3);
+        while (wall.血量 > 0)
+        {
+            wall.扣血();
+        }
+        Run("等 0.02");
+        Assert.DoesNotContain(wall, OnBoard<冰墙>());
     }
 
     [Fact]

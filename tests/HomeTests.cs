@@ -86,6 +86,14 @@ public class HomeTests : Play
     }
 
     [Fact]
+    public void HiddenButtonsAndUnknownCommandsAreRefused()
+    {
+        Assert.Equal("不在屏幕上: 王都页面/招募\n", Run("点 王都页面/招募"));
+        Assert.False(At("王都页面/招募页面").activeSelf);
+        Assert.Equal("未知命令: 首页.飞\n", Run("首页.飞"));
+    }
+
+    [Fact]
     public void QuitEndsTheGame()
     {
         Run("点 首页/退出游戏按钮");
