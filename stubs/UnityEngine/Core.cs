@@ -12,13 +12,11 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null) throw new System.ArgumentException("Instantiate needs a GameObject or a Component");
+            GameObject source = original as GameObject;
             GameObject copy = Copy(source);
             copy.name = source.name + "(Clone)";
             copy.transform.SetParent(parent);
-            if (original is GameObject) return copy as T;
-            return (T)(object)copy.components[source.list.IndexOf(original as Component)];
+            return copy as T;
         }
 
         static GameObject Copy(GameObject source)
@@ -56,7 +54,6 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal bool removed;
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }

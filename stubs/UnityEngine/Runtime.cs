@@ -43,7 +43,7 @@ namespace UnityEngine
             foreach (Transform child in g.transform.children.ToArray()) Collect(child.gameObject, into);
         }
 
-        static bool Live(MonoBehaviour b) => !b.removed && !b.gameObject.destroyed && b.gameObject.activeInHierarchy;
+        static bool Live(MonoBehaviour b) => !b.gameObject.destroyed && b.gameObject.activeInHierarchy;
 
         static void Call(MonoBehaviour b, string name)
         {
@@ -70,11 +70,6 @@ namespace UnityEngine
                 {
                     g.transform.Unlink();
                     MarkDestroyed(g);
-                }
-                else if (o is Component c && !(c is Transform) && !c.removed)
-                {
-                    c.removed = true;
-                    c.gameObject.list.Remove(c);
                 }
             }
         }
