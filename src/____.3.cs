@@ -114,18 +114,16 @@ public class 玩家小兵 : 小兵战斗
                     {
                         if (单例模式<玩家>.单例.牧师治疗)
                         {
-                            // Each living unit in the container costs the full mana cost again, so
-                            // healing 4 units spends 4 times 所需蓝量, and mana can go negative.
                             foreach (Transform 小兵 in 战场脚本.玩家小兵容器)
                             {
                                 if (小兵.Find("队伍兵种(Clone)") != null)
                                 {
                                     创建治疗文字(小兵);
-                                    施法魔力累计 = 0;
-                                    xb.蓝量 -= 数据.单例.技能列表[xb.技能].所需蓝量;
-                                    战场脚本.更新牧师蓝量();
                                 }
                             }
+                            施法魔力累计 = 0;
+                            xb.蓝量 -= 数据.单例.技能列表[xb.技能].所需蓝量;
+                            战场脚本.更新牧师蓝量();
                         }
                     }
                     else

@@ -64,8 +64,6 @@ public class 战场脚本 : MonoBehaviour
         倍速文本.text =string.Format("倍速×{0}",  单例模式<玩家>.单例.倍速);
         Time.timeScale = 单例模式<玩家>.单例.倍速;
         战斗中 = true;
-        // Both branches can fire when both counts are zero, which would open the victory and
-        // defeat dialogs together.
         判断战争胜负();
     }
 
@@ -93,7 +91,7 @@ public class 战场脚本 : MonoBehaviour
             //胜利
             战胜中立单位(地图敌人.势力);
         }
-        if (玩家小兵数量 == 0)
+        else if (玩家小兵数量 == 0)
         {
             战斗中 = false;
             //失败

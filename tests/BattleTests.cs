@@ -55,6 +55,14 @@ public class BattleTests : Play
     }
 
     [Fact]
+    public void ABattleWithBothSidesEmptyEndsOnceWithOneDialog()
+    {
+        Fight(new 小兵[0]);
+        Assert.True(Won);
+        Assert.False(Lost);
+    }
+
+    [Fact]
     public void SpeedButtonDoublesUpToEightThenBack()
     {
         Fight(new[] { Unit("民兵") }, Dummy());
@@ -122,7 +130,7 @@ public class BattleTests : Play
     }
 
     [Fact]
-    public void GroupHealCostsManaForEachUnit()
+    public void GroupHealCostsManaOncePerCastAndHealsEveryUnit()
     {
         小兵 priest = Unit("牧师");
         小兵 a = Unit("骑士"), b = Unit("骑士");
@@ -130,7 +138,7 @@ public class BattleTests : Play
         b.血量 = 3;
         Fight(new[] { priest, a, b }, Dummy());
         Assert.True(Until(() => a.血量 == 4 && b.血量 == 4));
-        Assert.Equal(10, priest.蓝量);
+        Assert.Equal(30, priest.蓝量);
     }
 
     [Fact]
