@@ -187,7 +187,7 @@ public class 首页 : MonoBehaviour
         if (File.Exists(Application.persistentDataPath + "WZEMC.txt"))
         {
             BinaryFormatter bf = new BinaryFormatter();//定义二进制序列化格式化程序
-            FileStream fileStream = File.Open(Application.persistentDataPath + "WZEMC.txt", FileMode.Open);//打开文件
+            using FileStream fileStream = File.Open(Application.persistentDataPath + "WZEMC.txt", FileMode.Open);//打开文件
             存档数据 data = (存档数据)bf.Deserialize(fileStream);//反序列化数据
             单例模式<玩家>.单例.读档(data);
             fileStream.Close();

@@ -170,13 +170,15 @@ public class 战场脚本 : MonoBehaviour
         }
 
         牧师开关.isOn = 单例模式<玩家>.单例.牧师治疗;
-        // A listener is added on every battle entry and never removed, so listeners pile up on
-        // each toggle. Setting isOn before AddListener keeps this assignment from firing the new
-        // listener.
+        // The listener of the last battle entry is removed before it is added again, so each
+        // toggle keeps one. Setting isOn before AddListener keeps this assignment from firing it.
+        牧师开关.onValueChanged.RemoveListener(改变牧师攻击);
         牧师开关.onValueChanged.AddListener(改变牧师攻击);
         远程开关.isOn = 单例模式<玩家>.单例.远程射击;
+        远程开关.onValueChanged.RemoveListener(改变弓箭手攻击);
         远程开关.onValueChanged.AddListener(改变弓箭手攻击);
         法师开关.isOn = 单例模式<玩家>.单例.法师施法;
+        法师开关.onValueChanged.RemoveListener(改变法师攻击);
         法师开关.onValueChanged.AddListener(改变法师攻击);
 
         // Enemy grid: 5 columns 185 apart (x from -370 to 370), wrapping upward in 50-unit rows
